@@ -10,6 +10,7 @@ public class DragonController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        MoveUp();
     }
 
     // Update is called once per frame

@@ -26,9 +26,8 @@ public class Splash_Explosion : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        // Exit is only handled for "Player", so an Agent leaving stays sticky until the splash is
-        // destroyed.
-        if (other.gameObject.tag == "Player")
+        // Exit is handled for "Player" and "Agent", as Enter is, so either gets its speed back on leaving.
+        if (other.gameObject.tag == "Player" || other.gameObject.tag == "Agent")
         {
             bool isPlayer = other.gameObject.tag == "Player" ? true : false;
             Debug.Log("Exit Splash!!");
