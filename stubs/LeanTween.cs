@@ -48,7 +48,9 @@ public static class LeanTween
     {
         Transform transform = gameObject.transform;
         Vector3 from = transform.localRotation.eulerAngles;
-        return Add(gameObject, time, part => transform.localRotation = Quaternion.Euler(from.x, from.y, from.z + (to - from.z) * part));
+        // The short way round: from 355 to 15 turns 20 degrees.
+        float turn = ((to - from.z) % 360 + 540) % 360 - 180;
+        return Add(gameObject, time, part => transform.localRotation = Quaternion.Euler(from.x, from.y, from.z + turn * part));
     }
 
     public static LTDescr rotateAround(GameObject gameObject, Vector3 axis, float add, float time)
