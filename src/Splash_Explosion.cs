@@ -26,7 +26,8 @@ public class Splash_Explosion : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        // Exit is handled for "Player" and "Agent", as Enter is, so either gets its speed back on leaving.
+        // Exit is handled for "Player" and "Agent", as Enter is, so either gets its speed back on
+        // leaving.
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "Agent")
         {
             bool isPlayer = other.gameObject.tag == "Player" ? true : false;
