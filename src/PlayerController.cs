@@ -266,16 +266,6 @@ public class PlayerController : MonoBehaviour
         // Ready Animation Jump
         anim.SetBool("isJump", false);
 
-        if (PlayerNumber == 1 && Input.GetButtonDown("Jump") && !isFalling && !isStun)
-        {
-            Jump();
-        }
-
-        if (PlayerNumber == 2 && Input.GetButtonDown("Jump2") && !isFalling && !isStun)
-        {
-            Jump();
-        }
-        
         if (PlayerNumber == 1)
         {
             if (Input.GetAxis("Horizontal") != 0 || Input.GetAxis("Vertical") != 0)
@@ -315,6 +305,18 @@ public class PlayerController : MonoBehaviour
 
     private void Update()
     {
+        // A button is down for one rendered frame, which may run no physics step, so jumps are
+        // read here and not in FixedUpdate.
+        if (GameManager.isGameStart && PlayerNumber == 1 && Input.GetButtonDown("Jump") && !isFalling && !isStun)
+        {
+            Jump();
+        }
+
+        if (GameManager.isGameStart && PlayerNumber == 2 && Input.GetButtonDown("Jump2") && !isFalling && !isStun)
+        {
+            Jump();
+        }
+
         if (isFalling)
         {
             Falling();

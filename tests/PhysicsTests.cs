@@ -40,6 +40,11 @@ public class PhysicsTests
         Engine.Run(1.5f);
         Assert.False(player1.isFalling);
         Assert.InRange(player1.transform.position.x, -2f, 1.5f);
+
+        // A press on a rendered frame that runs no physics step is not lost.
+        Input.PressButton("Jump2");
+        Engine.Step(false);
+        Assert.True(player2.isFalling);
     }
 
     [Fact]
