@@ -292,7 +292,7 @@ public class Agent : PlayerController
     public void MoveToTarget(Transform target)
     {
         //get direction
-        Vector3 direction = getDirectionToTarget(targetTranform);
+        Vector3 direction = getDirectionToTarget(target);
         //Move
         RotateModel(direction);
         transform.Translate(direction * speed * Time.deltaTime);

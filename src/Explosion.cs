@@ -32,9 +32,9 @@ public class Explosion : MonoBehaviour
             direction *= (-1);
             float mutiple;
             //處理redius外會有極端值的問題
-            if (magnitude < 0.0f)
+            if (magnitude > explosionRedius)
             {
-                mutiple = 1;
+                mutiple = 0;
             }
             else
             {

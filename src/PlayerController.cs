@@ -380,7 +380,7 @@ public class PlayerController : MonoBehaviour
 
             // A jumping player knocks a grounded, non-bouncing opponent along its own jump
             // direction, then loses its own drift.
-            if (isFalling)
+            if (isFalling && !otherPlayer.isFalling)
             {
                 // bouncing when other not falling or bouncing
                 if (isPlayer && !otherPlayer.isFalling)
