@@ -328,7 +328,7 @@ public class Agent : PlayerController
         GameObject nearastCandy = null;
         foreach(GameObject item in items)
         {
-            if(item.GetComponent<Candy>().onGround == true)
+            if(item.GetComponent<Candy>().onGround)
             {
                 float distance = getDistance(gameObject.transform.position, item.transform.position);
                 if (minDistance > distance)

@@ -29,7 +29,7 @@ public class Bomb : ItemController
         model.SetActive(false);
         Debug.Log("Create explosion prefab!!");
         GameObject prefab = Resources.Load<GameObject>("Custom_GroundExplosion");
-        GameObject explosionObject = Instantiate(prefab, gameObject.transform.position, prefab.transform.rotation) as GameObject;
+        GameObject explosionObject = Instantiate(prefab, gameObject.transform.position, prefab.transform.rotation);
         //destory
         Destroy(explosionObject,3f);
     }

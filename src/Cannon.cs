@@ -48,7 +48,7 @@ public class Cannon : MonoBehaviour
         direction.eulerAngles = new Vector3(direction.eulerAngles.x, newDirY, direction.eulerAngles.z);
         int itemIndex = getProbRandomIndex(probability);
 
-        Rigidbody newItem = Instantiate(items[itemIndex], transform.position, direction) as Rigidbody;
+        Rigidbody newItem = Instantiate(items[itemIndex], transform.position, direction);
         newItem.gameObject.SetActive(true);
         newItem.useGravity = true;
         Destroy(newItem.gameObject, 10.0f);

@@ -21,7 +21,7 @@ public class DeadZone : MonoBehaviour
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "Agent")
         {
             Debug.Log("ReBorn!!");
-            bool isPlayerController = other.gameObject.tag == "Player" ? true : false;
+            bool isPlayerController = other.gameObject.tag == "Player";
             if (isPlayerController)
             {
                 other.gameObject.GetComponent<PlayerController>().ReBorn();

@@ -122,7 +122,7 @@ public class DragonController : MonoBehaviour
         yield return new WaitForSeconds(1f);
         //smoke
         GameObject prefab = Resources.Load<GameObject>("Custom_Smoke");
-        GameObject smoke = Instantiate(prefab, prefab.transform.position, prefab.transform.rotation) as GameObject;
+        GameObject smoke = Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
         Destroy(smoke, 1);
         // Both tweens take only 0.1 s, so the dragon grows to scale 75 and rises to local Y 2
         // almost instantly, hidden by the 1 s smoke.

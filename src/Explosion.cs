@@ -11,7 +11,7 @@ public class Explosion : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         // The trigger is turned off 0.1 s after the first hit. Anyone entering before then is also
         // hit, and anyone entering afterwards is not.
-        base.gameObject.GetComponent<SphereCollider>().enabled = false;
+        gameObject.GetComponent<SphereCollider>().enabled = false;
     }
 
 
@@ -20,10 +20,10 @@ public class Explosion : MonoBehaviour
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "Agent")
         {
             //determain
-            bool isPlayer = other.gameObject.tag == "Player" ? true : false;
+            bool isPlayer = other.gameObject.tag == "Player";
 
             Debug.Log("Trigger Enter!" + other.gameObject.name);
-            Vector3 direction = base.gameObject.transform.position - other.transform.position;
+            Vector3 direction = gameObject.transform.position - other.transform.position;
             float magnitude = Mathf.Sqrt(Mathf.Pow(direction.x, 2) + Mathf.Pow(direction.y, 2) + Mathf.Pow(direction.z, 2));
             Debug.Log(other.gameObject.name + " >> " + direction);
             Debug.Log(other.gameObject.name + " >> Redius >> " + magnitude);

@@ -25,7 +25,7 @@ public class FinishMatchController : MonoBehaviour
         for (int i = 0; i < Model.Length; i++)
         {
             //create new model
-            GameObject newModel = Instantiate(Model[i].GetComponent<PlayerController>().model, new Vector3(0f, 0f, 0f), new Quaternion(0, 0, 0, 0)) as GameObject;
+            GameObject newModel = Instantiate(Model[i].GetComponent<PlayerController>().model, new Vector3(0f, 0f, 0f), new Quaternion(0, 0, 0, 0));
             newModel.transform.SetParent(RankingPosition[i].transform);
             newModel.transform.localPosition = new Vector3(0, 0, 0);
             newModel.transform.localRotation = new Quaternion(0, 0, 0, 0);

@@ -35,7 +35,7 @@ public class GameManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Instance = this.gameObject.GetComponent<GameManager>();
+        Instance = this;
     }
 
     // Update is called once per frame
@@ -221,7 +221,7 @@ public class GameManager : MonoBehaviour
         }
 
         // Sort score
-        scoresInfo.Sort(new System.Comparison<ScoreInfo>(Compare));
+        scoresInfo.Sort(Compare);
 
         foreach (ScoreInfo scoreInfo in scoresInfo)
         {

@@ -223,7 +223,7 @@ public class PlayerController : MonoBehaviour
         // Resets the timer even when clearing, so the next stun starts full.
         stunTime = MaxStunTime;
 
-        if (status == true)
+        if (status)
         {
             LeanTween.rotateAround(stunFX, Vector3.up, 360, 2f);
             
@@ -242,7 +242,7 @@ public class PlayerController : MonoBehaviour
     {
         GameObject effectObj = Resources.Load<GameObject>("FX_LightPickItem");
         GameObject effect
-            = Instantiate(effectObj, effectObj.transform.position, effectObj.transform.rotation) as GameObject;
+            = Instantiate(effectObj, effectObj.transform.position, effectObj.transform.rotation);
         effect.transform.SetParent(gameObject.transform);
         effect.transform.localPosition = new Vector3(0, 0, 0);
     }
@@ -256,7 +256,7 @@ public class PlayerController : MonoBehaviour
     {
 
         
-        if (GameManager.isGameStart == false)
+        if (!GameManager.isGameStart)
         {
             return;
         }
@@ -372,7 +372,7 @@ public class PlayerController : MonoBehaviour
         // Bouncing detect
         if (other.gameObject.tag == "Player" || other.gameObject.tag =="Agent")
         {
-            bool isPlayer = other.gameObject.tag == "Player" ? true : false;
+            bool isPlayer = other.gameObject.tag == "Player";
           
             // Get other player
             PlayerController otherPlayer = other.gameObject.GetComponent<PlayerController>();

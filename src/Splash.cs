@@ -22,7 +22,7 @@ public class Splash : ItemController
         slowDown = true;
         // Guards against spawning more than one splash, since the body can collide many times
         // while sliding.
-        if (hasExplosion == false)
+        if (!hasExplosion)
         {
             hasExplosion = true;
             Debug.Log("Splash Explosion start ...");
@@ -39,7 +39,7 @@ public class Splash : ItemController
         // Placed at a fixed height just above the ground, whatever the height of the impact.
         Vector3 position = new Vector3(gameObject.transform.position.x, 0.15f, gameObject.transform.position.z);
         GameObject effect
-            = Instantiate(effectObj, position, effectObj.transform.rotation) as GameObject;
+            = Instantiate(effectObj, position, effectObj.transform.rotation);
         // The sticky area lasts 5 seconds; its destruction is what PlayerController watches to
         // lift the slowdown.
         Destroy(effect, 5f);

@@ -18,7 +18,7 @@ public class Splash_Explosion : MonoBehaviour
     {
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "Agent")
         {
-            bool isPlayer = other.gameObject.tag == "Player" ? true : false;
+            bool isPlayer = other.gameObject.tag == "Player";
             Debug.Log("Enter Splash!!");
             OnSplash(true, isPlayer, other);
         }
@@ -30,7 +30,7 @@ public class Splash_Explosion : MonoBehaviour
         // leaving.
         if (other.gameObject.tag == "Player" || other.gameObject.tag == "Agent")
         {
-            bool isPlayer = other.gameObject.tag == "Player" ? true : false;
+            bool isPlayer = other.gameObject.tag == "Player";
             Debug.Log("Exit Splash!!");
             OnSplash(false, isPlayer, other);
         }
