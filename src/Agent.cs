@@ -204,7 +204,7 @@ public class Agent : PlayerController
     /// </summary>
     public bool Exploration(Vector3 direction)
     {
-        bool canMove = false;
+        bool isBlocked = false;
         Vector3 position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         RaycastHit hit;
 
@@ -222,25 +222,25 @@ public class Agent : PlayerController
         {
             if (hit.transform == targetTranform)
             {
-                canMove = false;
+                isBlocked = false;
             }
             else
             {
-                canMove = true;
+                isBlocked = true;
             }
         }
         if (Physics.Linecast(startPosition2, endPosition2, out hit))
         {
             if (hit.transform == targetTranform)
             {
-                canMove = false;
+                isBlocked = false;
             }
             else
             {
-                canMove = true;
+                isBlocked = true;
             }
         }
-        return canMove;
+        return isBlocked;
     }
 
     /// <summary>
@@ -298,7 +298,7 @@ public class Agent : PlayerController
         transform.Translate(direction * speed * Time.deltaTime);
     }
 
-    public void MovigToTarget(Transform target)
+    public void MovingToTarget(Transform target)
     {
         MoveDirection[] actions = getCanMove();
         Debug.Log(actions.Length);
@@ -325,7 +325,7 @@ public class Agent : PlayerController
             return null;
         }
         float minDistance = 100000000;
-        GameObject nearastCandy = null;
+        GameObject nearestCandy = null;
         foreach(GameObject item in items)
         {
             if(item.GetComponent<Candy>().onGround)
@@ -334,16 +334,16 @@ public class Agent : PlayerController
                 if (minDistance > distance)
                 {
                     minDistance = distance;
-                    nearastCandy = item;
+                    nearestCandy = item;
                 }
             }
         }
 
-        if(nearastCandy == null)
+        if(nearestCandy == null)
         {
             return null;
         }
-        return nearastCandy.transform;
+        return nearestCandy.transform;
     }
 
 
@@ -373,7 +373,7 @@ public class Agent : PlayerController
             // move on this step.
             if (targetObject.GetComponent<Candy>().onGround)
             {
-                MovigToTarget(targetTranform);
+                MovingToTarget(targetTranform);
             }
             else
             {
@@ -412,7 +412,7 @@ public class Agent : PlayerController
             // zero.
             if (stunTime < 0)
             {
-                SetStuning(false);
+                SetStunning(false);
                 isStun = false;
             }
             else

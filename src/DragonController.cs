@@ -66,7 +66,7 @@ public class DragonController : MonoBehaviour
         dragonCameraAnim.GetComponent<Camera>().depth = 1;
 
         //wait for camera opening
-        StartCoroutine(WaitForCameraEndding());
+        StartCoroutine(WaitForCameraEnding());
 
         //dragon animation
         dragonCameraAnim.SetBool("Endding", true);
@@ -75,7 +75,7 @@ public class DragonController : MonoBehaviour
         StartCoroutine(WaitForEnding());
     }
 
-    IEnumerator WaitForCameraEndding()
+    IEnumerator WaitForCameraEnding()
     {
         yield return new WaitForSeconds(4f);
         dragonCameraAnim.GetComponent<Camera>().depth = -2;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Explosion : MonoBehaviour
 {
-    float explosionRedius = 2.0f;
+    float explosionRadius = 2.0f;
     float explosionSpeed = 5.0f;
     IEnumerator BombDelay()
     {
@@ -30,21 +30,21 @@ public class Explosion : MonoBehaviour
             // Flips the vector so it points from the blast centre to the character, pushing them
             // away.
             direction *= (-1);
-            float mutiple;
+            float multiple;
             //處理redius外會有極端值的問題
-            if (magnitude > explosionRedius)
+            if (magnitude > explosionRadius)
             {
-                mutiple = 0;
+                multiple = 0;
             }
             else
             {
                 // Force falls off linearly with distance. With radius 2 and distance 1, the
                 // multiplier is 0.5 and forceSpeed is 5*0.5+3 = 5.5. At the centre it is 8.
-                mutiple = magnitude / explosionRedius;
-                mutiple = 1 - mutiple ; //公式
+                multiple = magnitude / explosionRadius;
+                multiple = 1 - multiple ; //公式
             }
-            Debug.Log("Multiple >> " + mutiple);
-            float forceSpeed = (explosionSpeed * mutiple) + 3.0f;
+            Debug.Log("Multiple >> " + multiple);
+            float forceSpeed = (explosionSpeed * multiple) + 3.0f;
             Debug.Log("Explo Force >> " + forceSpeed);
             // A 0.5 upward component is added so the knockback also lifts the character.
             Vector3 forceDirection = PlayerController.getDirection(direction) + new Vector3(0, 0.5f, 0);
@@ -53,11 +53,11 @@ public class Explosion : MonoBehaviour
             other.gameObject.GetComponent<Rigidbody>().velocity += forceDirection * forceSpeed;
             if (isPlayer)
             {
-                other.gameObject.GetComponent<PlayerController>().SetStuning(true);
+                other.gameObject.GetComponent<PlayerController>().SetStunning(true);
             }
             else
             {
-                other.gameObject.GetComponent<Agent>().SetStuning(true);
+                other.gameObject.GetComponent<Agent>().SetStunning(true);
             }
             StartCoroutine(BombDelay());
         }

@@ -217,7 +217,7 @@ public class GameManager : MonoBehaviour
         // Create scoreInfo
         for (int i = 0; i < numberOfPlayer; i ++)
         {
-            scoresInfo.Add(new ScoreInfo { score = scores[i], playerNumer = i + 1 });
+            scoresInfo.Add(new ScoreInfo { score = scores[i], playerNumber = i + 1 });
         }
 
         // Sort score
@@ -226,7 +226,7 @@ public class GameManager : MonoBehaviour
         foreach (ScoreInfo scoreInfo in scoresInfo)
         {
             // Get rank
-            players.Add(getPlayer(scoreInfo.playerNumer));
+            players.Add(getPlayer(scoreInfo.playerNumber));
         }
 
         return players.ToArray();

@@ -20,7 +20,7 @@ public class PlayerController : MonoBehaviour
     public Rigidbody rb;
 
     private Vector3 direction = new Vector3(0f, 0f, 0f);
-    private Vector3 bounceDirection;
+    private Vector3 bouncePosition;
     private float bounceSpeed;
 
     public bool isStun;
@@ -153,7 +153,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// Pops the player up slightly and reverses the airborne drift after hitting an obstacle.
     /// </summary>
-    public void Reflextion()
+    public void Reflection()
     {
         rb.velocity += 1f * Vector3.up;
         direction = direction * -1 ;
@@ -169,7 +169,7 @@ public class PlayerController : MonoBehaviour
     public void SetBouncing(Vector3 direction, float speed)
     {
         // Target is on the ground plane, offset by direction times speed from the current spot.
-        bounceDirection = new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z) + (direction * speed);
+        bouncePosition = new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z) + (direction * speed);
         bounceSpeed = speed;
 
         Bouncing();
@@ -188,12 +188,12 @@ public class PlayerController : MonoBehaviour
     {
         // Keeps the player at a fixed height while bouncing, whatever the physics height.
         float fixY = 0.5604925f;
-        Vector3 curentPosition  = new Vector3(gameObject.transform.position.x, fixY, gameObject.transform.position.z);
-        Vector3 targetPosConstant = bounceDirection;
+        Vector3 currentPosition  = new Vector3(gameObject.transform.position.x, fixY, gameObject.transform.position.z);
+        Vector3 targetPosConstant = bouncePosition;
         
         // Moves a fraction 2*deltaTime of the remaining gap each frame, so it eases toward the
         // target without reaching it; BouncingTime stops it after one second.
-        Vector3 targetPos = Vector3.Lerp(curentPosition, targetPosConstant, Time.deltaTime * 2);
+        Vector3 targetPos = Vector3.Lerp(currentPosition, targetPosConstant, Time.deltaTime * 2);
 
         gameObject.transform.position = targetPos;
     }
@@ -215,7 +215,7 @@ public class PlayerController : MonoBehaviour
         
     }
 
-    public void SetStuning(bool status)
+    public void SetStunning(bool status)
     {
         isStun = status;
         stunFX.SetActive(status);
@@ -343,7 +343,7 @@ public class PlayerController : MonoBehaviour
         {
             if (stunTime < 0)
             {
-                SetStuning(false);
+                SetStunning(false);
                 isStun = false;
             }
             else
@@ -358,7 +358,7 @@ public class PlayerController : MonoBehaviour
         // Cube detect
         if (other.gameObject.name == "Cube")
         {
-            Reflextion();
+            Reflection();
         }
 
         if (other.gameObject.tag == "Item")

@@ -6,5 +6,5 @@ using UnityEngine;
 public class ScoreInfo
 {
     public int score;
-    public int playerNumer;
+    public int playerNumber;
 }
