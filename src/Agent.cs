@@ -175,25 +175,23 @@ public class Agent : PlayerController
     //Find Actions
     MoveDirection[] getCanMove()
     {
-        MoveDirection[] CanMove = null;
-        List<MoveDirection> temp = new List<MoveDirection>();
-        temp.Add(MoveDirection.Stay);
+        List<MoveDirection> canMove = new List<MoveDirection>();
+        canMove.Add(MoveDirection.Stay);
         foreach(MoveDirection direction in agentDirection)
         {
             if(direction != MoveDirection.Stay)
             {
                 if(!Exploration(getVectorFromMoveDirection(direction)))
                 {
-                    temp.Add(direction);
+                    canMove.Add(direction);
                 }
             }
         }
-        if(temp.Count > 1)
+        if(canMove.Count > 1)
         {
-            temp.Remove(MoveDirection.Stay);
+            canMove.Remove(MoveDirection.Stay);
         }
-        CanMove = temp.ToArray();
-        return CanMove;
+        return canMove.ToArray();
     }
 
     /// <summary>
@@ -205,18 +203,13 @@ public class Agent : PlayerController
     public bool Exploration(Vector3 direction)
     {
         bool isBlocked = false;
-        Vector3 position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        Vector3 position = transform.position;
         RaycastHit hit;
 
-        Vector3 startPosition1 = position;
-        Vector3 startPosition2 = position;
-        Vector3 endPosition1 = position + direction;
-        Vector3 endPosition2 = position + direction;
-
-        startPosition1 = getLineCastPosition(direction, startPosition1, 0.79f, 1);
-        startPosition2 = getLineCastPosition(direction, startPosition2, 0.79f, 2);
-        endPosition1 = getLineCastPosition(direction, endPosition1, 0.79f, 1);
-        endPosition2 = getLineCastPosition(direction, endPosition2, 0.79f, 2);
+        Vector3 startPosition1 = getLineCastPosition(direction, position, 0.79f, 1);
+        Vector3 startPosition2 = getLineCastPosition(direction, position, 0.79f, 2);
+        Vector3 endPosition1 = getLineCastPosition(direction, position + direction, 0.79f, 1);
+        Vector3 endPosition2 = getLineCastPosition(direction, position + direction, 0.79f, 2);
 
         if (Physics.Linecast(startPosition1, endPosition1, out hit))
         {
@@ -282,12 +275,10 @@ public class Agent : PlayerController
 
     public Vector3 getDirectionToTarget(Transform target)
     {
-        Vector3 direction = new Vector3(0, 0, 0);
         //direction to target
         Vector3 targetDirection = target.position - gameObject.transform.position;
         Debug.Log(targetDirection);
-        direction = getDirection(targetDirection);
-        return direction;
+        return getDirection(targetDirection);
     }
     public void MoveToTarget(Transform target)
     {

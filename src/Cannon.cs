@@ -12,7 +12,6 @@ public class Cannon : MonoBehaviour
     /// </summary>
     int getProbRandomIndex(float[] probs)
     {
-        int randomIndex = 0;
         float all_value = 0;
 
         foreach (float value in probs)

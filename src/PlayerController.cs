@@ -189,11 +189,10 @@ public class PlayerController : MonoBehaviour
         // Keeps the player at a fixed height while bouncing, whatever the physics height.
         float fixY = 0.5604925f;
         Vector3 currentPosition  = new Vector3(gameObject.transform.position.x, fixY, gameObject.transform.position.z);
-        Vector3 targetPosConstant = bouncePosition;
         
         // Moves a fraction 2*deltaTime of the remaining gap each frame, so it eases toward the
         // target without reaching it; BouncingTime stops it after one second.
-        Vector3 targetPos = Vector3.Lerp(currentPosition, targetPosConstant, Time.deltaTime * 2);
+        Vector3 targetPos = Vector3.Lerp(currentPosition, bouncePosition, Time.deltaTime * 2);
 
         gameObject.transform.position = targetPos;
     }
