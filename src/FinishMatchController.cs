@@ -25,9 +25,9 @@ public class FinishMatchController : MonoBehaviour
         for (int i = 0; i < Model.Length; i++)
         {
             //create new model
-            GameObject newModel = Instantiate(Model[i].GetComponent<PlayerController>().model, new Vector3(0f, 0f, 0f), new Quaternion(0, 0, 0, 0));
+            GameObject newModel = Instantiate(Model[i].GetComponent<PlayerController>().model, Vector3.zero, new Quaternion(0, 0, 0, 0));
             newModel.transform.SetParent(RankingPosition[i].transform);
-            newModel.transform.localPosition = new Vector3(0, 0, 0);
+            newModel.transform.localPosition = Vector3.zero;
             newModel.transform.localRotation = new Quaternion(0, 0, 0, 0);
             newModel.transform.localScale = new Vector3(1f,1f,1f);
             // First place plays the jump pose, and all others play the stun pose.

@@ -19,7 +19,7 @@ public class PlayerController : MonoBehaviour
     public bool isSticky;
     public Rigidbody rb;
 
-    private Vector3 direction = new Vector3(0f, 0f, 0f);
+    private Vector3 direction = Vector3.zero;
     private Vector3 bouncePosition;
     private float bounceSpeed;
 
@@ -47,7 +47,7 @@ public class PlayerController : MonoBehaviour
 
         if (input.x == 0 && input.z == 0)
         {
-            return new Vector3(0, 0, 0);
+            return Vector3.zero;
         }
 
         if (input.x >= 0)
@@ -243,7 +243,7 @@ public class PlayerController : MonoBehaviour
         GameObject effect
             = Instantiate(effectObj, effectObj.transform.position, effectObj.transform.rotation);
         effect.transform.SetParent(gameObject.transform);
-        effect.transform.localPosition = new Vector3(0, 0, 0);
+        effect.transform.localPosition = Vector3.zero;
     }
     
     void Start()
@@ -390,7 +390,7 @@ public class PlayerController : MonoBehaviour
                         otherPlayer.isBounce = true;
                         otherPlayer.SetBouncing(direction, speed);
 
-                        direction = new Vector3(0, 0, 0);
+                        direction = Vector3.zero;
                     }
 
                 }
@@ -399,7 +399,7 @@ public class PlayerController : MonoBehaviour
                     otherAgent.isBounce = true;
                     otherAgent.SetBouncing(direction, speed);
 
-                    direction = new Vector3(0, 0, 0);
+                    direction = Vector3.zero;
                 }
             }
             else
